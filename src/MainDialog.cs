@@ -156,8 +156,10 @@ namespace RSSSettings
 
             //start converting settings
             _th = new Thread(processSettings);
-            // Work runs off the UI thread, so every control update goes through Invoke.
-            _th.Start(parameters);
+            // Work runs off the UI thread, so every control update goes through Invoke. Mono raises
+            // Load before the form knows its thread, when Invoke would run on the caller, so the
+            // worker starts from the message loop.
+            BeginInvoke(new Action<object>(_th.Start), parameters);
         }
 
         /// <summary>
