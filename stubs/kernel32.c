@@ -50,8 +50,8 @@ static int same_name(const char *start, const char *end, const char *name)
     return end - start == nameEnd - name && strncasecmp(start, name, end - start) == 0;
 }
 
-/* Looks for key in [section]. Returns its line (*lineEnd before any '\r') and its trimmed value,
- * or NULL. *sectionEnd is where a new key of the section goes, after its last non-blank line,
+/* Looks for key in [section]. Returns its line (*lineEnd: the end of its text) and its trimmed
+ * value, or NULL. *sectionEnd is where a new key of the section goes, after its last non-blank line,
  * or NULL when the file has no such section. */
 static const char *find_key(const char *data, const char *section, const char *key,
                             const char **lineEnd, const char **value, const char **valueEnd,
