@@ -29,7 +29,7 @@ namespace RSSSettings.Tests
         [Fact]
         public void MigratesOldSettings()
         {
-            WriteMainIni(Account + "Password=" + Password + "\nDatabase Type=1\nOther=keep\n");
+            WriteMainIni(MySqlLogin + "Other=keep\n");
             File.WriteAllText(WinDir + "Galaxy_GoldDB.ini", "[Event Monitor]\nAM-PortNo=10001\n[Galaxy Gold]\nColour_Even=red\nDial-Time=abc\n");
             File.WriteAllText(WinDir + "Commserver.ini", "[SETTINGS]\nLogs_directory=/var/log/rss\nResetStringPauseMs=25\n");
             Sql("INSERT INTO GG_User_Codes (User_Name) VALUES (?), (?)", "anna", "bob");
@@ -64,7 +64,7 @@ namespace RSSSettings.Tests
         [Fact]
         public void SdiAndRpsTurnOffUpdateChecks()
         {
-            WriteMainIni(Account + "Password=" + Password + "\nDatabase Type=1\n");
+            WriteMainIni(MySqlLogin);
 
             Assert.Equal(0, Run("en", "2"));
             Assert.Contains("SDI Options: enabled", File.ReadAllText(Install + LogName));
@@ -118,7 +118,7 @@ namespace RSSSettings.Tests
         [Fact]
         public void FrontshellInInstallBinMakesItTheOldFolder()
         {
-            WriteMainIni(Account + "Password=" + Password + "\nDatabase Type=1\n");
+            WriteMainIni(MySqlLogin);
             File.WriteAllText(Install + "bin/Frontshell.ini", "[SETTINGS]\nComm Server Address=front.local\n");
             File.WriteAllText(WinDir + "Frontshell.ini", "[SETTINGS]\nComm Server Address=windir.local\n");
             File.WriteAllText(WinDir + "girs.ini", "[G2]\nScreens=4\n");
@@ -133,7 +133,7 @@ namespace RSSSettings.Tests
         [Fact]
         public void MissingUserTableExitsFour()
         {
-            WriteMainIni(Account + "Password=" + Password + "\nDatabase Type=1\n");
+            WriteMainIni(MySqlLogin);
             Sql("RENAME TABLE GG_User_Codes TO GG_User_Codes_Away");
             try
             {

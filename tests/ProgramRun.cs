@@ -22,6 +22,7 @@ namespace RSSSettings.Tests
         protected const string LogName = "GalaxyRSSettings.log";
         protected const string Account = "Server Name=localhost\nUser Name=rsstest\n";
         protected const string Password = "rss-pass";
+        protected const string MySqlLogin = Account + "Password=" + Password + "\nDatabase Type=1\n";
 
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../"));
 
