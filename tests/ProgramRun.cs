@@ -28,16 +28,19 @@ namespace RSSSettings.Tests
 
         protected string Output;
 
-        protected ProgramRun()
+        static ProgramRun()
         {
             Environment.SetEnvironmentVariable("ODBCSYSINI", Root + "stubs");
+            Sql("CREATE USER IF NOT EXISTS rsstest@localhost IDENTIFIED BY 'rss-pass'");
+            Sql("GRANT ALL ON Dimension.* TO rsstest@localhost");
+        }
+
+        protected ProgramRun()
+        {
             if (Directory.Exists(Work)) { Directory.Delete(Work, true); }
             foreach (string folder in new[] { WinDir, Install + "bin", Temp, Path.GetDirectoryName(MainIni) })
                 Directory.CreateDirectory(folder);
             File.Delete(MainIni);
-
-            Sql("CREATE USER IF NOT EXISTS rsstest@localhost IDENTIFIED BY 'rss-pass'");
-            Sql("GRANT ALL ON Dimension.* TO rsstest@localhost");
             foreach (string table in new[] { "GG_User_Codes", "Global_Settings", "GG_User_Params" })
                 Sql("DELETE FROM " + table);
         }
