@@ -282,9 +282,9 @@ namespace RSSSettings
         /// <summary>
         /// Runs every command on one shared connection with no transaction: one failed statement is
         /// logged and the rest still run, and each one advances the progress bar by 1 whether it
-        /// succeeded or not.
+        /// succeeded or not. Returns false, with nothing run, when the connection cannot be opened.
         /// </summary>
-        public void WriteToDb(List<DbCommandValue> commands)
+        public bool WriteToDb(List<DbCommandValue> commands)
         {
             try
             {
@@ -331,7 +331,9 @@ namespace RSSSettings
                     }
                 }                    
             }
-            catch (DbException) { }
+            catch (DbException) { return false; }
+
+            return true;
         }
 
     }

@@ -10,7 +10,7 @@ namespace RSSSettings
     static class IniAccess
     {
         [DllImport("kernel32")]
-        static extern long WritePrivateProfileString(
+        static extern int WritePrivateProfileString(
          string section,
          string key,
          string val,
@@ -26,12 +26,11 @@ namespace RSSSettings
          string filePath);
 
         /// <summary>
-        /// The result of the native write is discarded, so a failed write goes unnoticed by
-        /// callers.
+        /// Returns false when the native write fails, e.g. on a read-only file.
         /// </summary>
-        public static void WriteValue(string section, string key, string value, string iniFilePath)
+        public static bool WriteValue(string section, string key, string value, string iniFilePath)
         {
-            IniAccess.WritePrivateProfileString(section, key, value, iniFilePath);
+            return IniAccess.WritePrivateProfileString(section, key, value, iniFilePath) != 0;
         }
         /// <summary>
         /// Values longer than 511 characters are cut short, because the buffer holds 512 characters

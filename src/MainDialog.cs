@@ -377,9 +377,9 @@ namespace RSSSettings
             foreach (IniCommand command in iniList)
             {
                 // Every ini command goes to the SETTING section of GalaxyRS.ini.
-                IniAccess.WriteValue("SETTING", command.Key, command.Value, galaxyRSIni);
+                bool written = IniAccess.WriteValue("SETTING", command.Key, command.Value, galaxyRSIni);
 
-                _logWriter.SaveSettingStatus(command.Key, false, "OK");
+                _logWriter.SaveSettingStatus(command.Key, false, written ? "OK" : "Failed");
 
                 var progressBarUpdateMethod = new updatePrograssBarDelegate(progressBarUpdate);
                 // Invoke is synchronous, so the bar is updated on the UI thread before the next
@@ -388,7 +388,12 @@ namespace RSSSettings
             }
 
             //write to db
-            _client.WriteToDb(dbList);
+            if (!_client.WriteToDb(dbList))
+            {
+                // The old ini files are kept, as when the first connection fails.
+                _logWriter.SaveStr("Connection to database: Failed");
+                Invoke(new processEndDelegate(processEndMethod), new object[] { ExitCodes.OK });
+            }
 
             //delete old ini file
             oldIni.DeleteOldIniFiles();

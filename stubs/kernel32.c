@@ -115,7 +115,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
     return size > 0 ? count : 0;
 }
 
-long WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
+int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
 {
     char *data = read_file(path), *end;
     const char *newLine, *line, *lineEnd, *oldValue, *oldValueEnd, *sectionEnd;

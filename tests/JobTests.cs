@@ -113,6 +113,19 @@ namespace RSSSettings.Tests
             Assert.Equal(0, Run("en"));
             Assert.Contains("Connection to database: Failed", File.ReadAllText(Install + LogName));
             Assert.Null(Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
+
+            // Refused from the third connection on, so only when the commands are written.
+            WriteMainIni(MySqlLogin);
+            File.WriteAllText(WinDir + "girs.ini", "[G2]\nScreens=4\n");
+            Sql("ALTER USER rsstest@localhost WITH MAX_CONNECTIONS_PER_HOUR 2");
+            Sql("FLUSH USER_RESOURCES");
+            try
+            {
+                Assert.Equal(0, Run("en"));
+                Assert.Contains("Connection to database: Failed", File.ReadAllText(Install + LogName));
+                Assert.True(File.Exists(WinDir + "girs.ini"));
+            }
+            finally { Sql("ALTER USER rsstest@localhost WITH MAX_CONNECTIONS_PER_HOUR 0"); }
         }
 
         [Fact]
