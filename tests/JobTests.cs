@@ -114,7 +114,8 @@ namespace RSSSettings.Tests
             Assert.Contains("Connection to database: Failed", File.ReadAllText(Install + LogName));
             Assert.Null(Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
 
-            // Refused from the third connection on, so only when the commands are written.
+            // Refused from the third connection on: the connection check and the user list get
+            // through, the existence checks and the write do not.
             WriteMainIni(MySqlLogin);
             File.WriteAllText(WinDir + "girs.ini", "[G2]\nScreens=4\n");
             Sql("ALTER USER rsstest@localhost WITH MAX_CONNECTIONS_PER_HOUR 2");
