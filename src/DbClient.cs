@@ -183,8 +183,7 @@ namespace RSSSettings
                             }
                             else
                             {
-                                Object val = reader["NumValue"];
-                                result = ((long)val).ToString();
+                                result = ((long)reader["NumValue"]).ToString();
                             }
                         }
                     }

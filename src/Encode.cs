@@ -19,7 +19,7 @@ namespace RSSSettings
             int Seed = CHARXOR + seed * CHARMUL;
             for ( int i = 0 ; i < length ; i ++ )
             {
-                result[i] = (char)((((char)str[i])^((char)Seed)) & 0xff);
+                result[i] = (char)((str[i]^((char)Seed)) & 0xff);
                 // A zero result is replaced by the low byte of the running seed, so the output
                 // never holds a '\0' character.
                 if (result[i] == 0) result[i] = (char)((Seed)%0x100);

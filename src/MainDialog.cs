@@ -169,8 +169,7 @@ namespace RSSSettings
         private void processSettings(object args)
         {
             Thread.CurrentThread.Name = "ProcessRSSSettings";
-            Array argumentsArray = new object[2];
-            argumentsArray = (Array)args;
+            Array argumentsArray = (Array)args;
 
             string language = (string)argumentsArray.GetValue(0);
             bool isRPS = (bool)argumentsArray.GetValue(1);
@@ -180,7 +179,6 @@ namespace RSSSettings
 
             List<DbCommandValue> dbList = new List<DbCommandValue>();
             List<IniCommand> iniList = new List<IniCommand>();
-            oldIni = new OldIniFiles();
 
             string galaxyRSIni = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Honeywell\GalaxyRS\GalaxyRS.ini";
 
@@ -367,9 +365,8 @@ namespace RSSSettings
 
 
             //reinitialize progress bar with calculated bottle neck
-            var progressBarReInitializeMethod = new progressBarReInitializeDelegate(progressBarReInitialize);
             // The maximum counts every queued command: 30 database and 5 ini commands give 35.
-            Invoke(progressBarReInitializeMethod, new object[] { dbList.Count + iniList.Count });
+            Invoke(new progressBarReInitializeDelegate(progressBarReInitialize), new object[] { dbList.Count + iniList.Count });
 
             _logWriter.SaveSettingHeader();
 
@@ -381,10 +378,9 @@ namespace RSSSettings
 
                 _logWriter.SaveSettingStatus(command.Key, false, written ? "OK" : "Failed");
 
-                var progressBarUpdateMethod = new updatePrograssBarDelegate(progressBarUpdate);
                 // Invoke is synchronous, so the bar is updated on the UI thread before the next
                 // write.
-                Invoke(progressBarUpdateMethod, new object[] { 1 });
+                Invoke(new updatePrograssBarDelegate(progressBarUpdate), new object[] { 1 });
             }
 
             //write to db
@@ -399,8 +395,7 @@ namespace RSSSettings
             oldIni.DeleteOldIniFiles();
 
             // Reached only after the ini writes, the database write and deletion of the old files.
-            var endMethod = new processEndDelegate(this.processEndMethod);
-            Invoke(endMethod, new object[] { ExitCodes.OK });
+            Invoke(new processEndDelegate(processEndMethod), new object[] { ExitCodes.OK });
         }
 
         /// <summary>
@@ -466,9 +461,7 @@ namespace RSSSettings
                 {
                     // The stored value is hex text; it is converted and passed through
                     // Encode.EncodeStr before use.
-                    string tmp = Encode.ConvertFromHex(password);
-                    tmp = Encode.EncodeStr(tmp, 2703);
-                    password = tmp;
+                    password = Encode.EncodeStr(Encode.ConvertFromHex(password), 2703);
                 }
                 else
                 {
