@@ -121,7 +121,7 @@ namespace RSSSettings
         /// </summary>
         public List<String> GetRSSUserList()
         {
-            List<String> Usersls = new List<String>();
+            List<String> users = new List<String>();
 
             try
             {
@@ -138,7 +138,7 @@ namespace RSSSettings
                     {
                         while (reader.Read())
                         {
-                            Usersls.Add(reader.GetString(0));
+                            users.Add(reader.GetString(0));
                         }
                     }
                 }
@@ -148,7 +148,7 @@ namespace RSSSettings
                 _parent.Invoke(new processEndDelegate(_parent.processEndMethod), ExitCodes.UnableToGetUserList);
             }
 
-            return Usersls;
+            return users;
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ namespace RSSSettings
             _logWriter.SaveStr("Connect to database: OK");
 
             //get list of new per user file settings - old file = GalaxyRS.ini
-            SettingsList stlist = new SettingsList(oldIni.OldIniFilesPath);
+            SettingsList settingsList = new SettingsList(oldIni.OldIniFilesPath);
 
             //get list of users from database
             List<string> userList = _client.GetRSSUserList();
@@ -258,7 +258,7 @@ namespace RSSSettings
                 commSettingsExist = false;
             }
 
-            foreach (ListValue item in stlist)
+            foreach (ListValue item in settingsList)
             {
                 //skip writing values with no users in RMS_DB
                 if ((item.NewPerUser) && (userList.Count == 0)) { continue; }

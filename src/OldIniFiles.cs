@@ -38,14 +38,14 @@ namespace RSSSettings
             string galaxyRSIni = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Honeywell\\GalaxyRS\\GalaxyRS.ini";
             // Install-Directory is read without adding a separator, so its stored value must end
             // in a backslash for "bin\\" to join correctly.
-            string setWinDir = IniAccess.ReadValue("SETTING", "Install-Directory", String.Empty, galaxyRSIni) + "bin\\";
+            string installBinDir = IniAccess.ReadValue("SETTING", "Install-Directory", String.Empty, galaxyRSIni) + "bin\\";
 
             // If Frontshell.ini exists, foldr has been set. Delete files in winDir.
-            if (File.Exists(setWinDir + "Frontshell.ini"))
+            if (File.Exists(installBinDir + "Frontshell.ini"))
             {
                 // When Frontshell.ini is found under the install bin folder, that folder wins and
                 // any copies left in the Windows directory are deleted at once.
-                _oldIniFilesPath = setWinDir;
+                _oldIniFilesPath = installBinDir;
 
                 foreach(KeyValuePair<string, bool> kvp in _oldIniFilesList)
                     if (File.Exists(winDir + kvp.Key)) { File.Delete(winDir + kvp.Key); }
