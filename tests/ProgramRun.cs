@@ -51,7 +51,7 @@ namespace RSSSettings.Tests
             File.WriteAllText(MainIni, "[SETTING]\nInstall-Directory=" + Install + "\n" + settings);
         }
 
-        protected int Run(params string[] args)
+        protected ExitCodes Run(params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("bash", Root + "RSSSettings.sh " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
             start.UseShellExecute = false;
@@ -62,7 +62,7 @@ namespace RSSSettings.Tests
             {
                 Output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-                return process.ExitCode;
+                return (ExitCodes)process.ExitCode;
             }
         }
 

@@ -7,23 +7,23 @@ using Xunit;
 
 namespace RSSSettings.Tests
 {
-    /// <summary>One test a job of RSSSettings, each run through its start command.</summary>
-    public class JobTests : ProgramRun
+    /// <summary>What RSSSettings does, each run through its start command.</summary>
+    public class ProgramTests : ProgramRun
     {
         [Fact]
-        public void BadCommandLineExitsOne()
+        public void BadCommandLineEndsWithIncorrectParams()
         {
             foreach (string[] args in new[] { new string[0], new[] { "en", "0", "x" }, new[] { "" }, new[] { "en", "7" } })
             {
-                Assert.Equal(1, Run(args));
+                Assert.Equal(ExitCodes.IncorrectParams, Run(args));
                 Assert.Contains("incorrect parameters", Output);
             }
         }
 
         [Fact]
-        public void MissingMainIniExitsTwo()
+        public void MissingMainIniEndsWithIniFileNotExists()
         {
-            Assert.Equal(2, Run("en"));
+            Assert.Equal(ExitCodes.IniFileNotExists, Run("en"));
         }
 
         [Fact]
@@ -36,7 +36,7 @@ namespace RSSSettings.Tests
             Sql("INSERT INTO Global_Settings (ParamName, StringValue) VALUES (?, ?)", "Comm Server Address", "hub.local");
             Sql("INSERT INTO Global_Settings (ParamName, NumValue) VALUES (?, ?)", "Comm Server Port", 4000);
 
-            Assert.Equal(0, Run("en", "0"));
+            Assert.Equal(ExitCodes.OK, Run("en", "0"));
 
             string log = File.ReadAllText(Install + LogName);
             Assert.Contains(WinDir.TrimEnd('/') + "\\Galaxy_GoldDB.ini - OK", log);
@@ -57,7 +57,7 @@ namespace RSSSettings.Tests
             Assert.Empty(Directory.GetFiles(WinDir));
             Assert.Equal("en", Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
 
-            Assert.Equal(0, Run("de"));
+            Assert.Equal(ExitCodes.OK, Run("de"));
             Assert.Equal("de", Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
         }
 
@@ -66,7 +66,7 @@ namespace RSSSettings.Tests
         {
             WriteMainIni(MySqlLogin);
 
-            Assert.Equal(0, Run("en", "2"));
+            Assert.Equal(ExitCodes.OK, Run("en", "2"));
             Assert.Contains("SDI Options: enabled", File.ReadAllText(Install + LogName));
             Assert.StartsWith("Data Source=", (string)Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "SBNConnectionString"));
             Assert.StartsWith("http://", (string)Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "RPSMS Server Address"));
@@ -75,7 +75,7 @@ namespace RSSSettings.Tests
             Assert.Equal(0L, Sql("SELECT NumValue FROM Global_Settings WHERE ParamName = ?", "CheckForUpdates"));
 
             Sql("DELETE FROM Global_Settings");
-            Assert.Equal(0, Run("en", "1"));
+            Assert.Equal(ExitCodes.OK, Run("en", "1"));
             Assert.Equal(0L, Sql("SELECT NumValue FROM Global_Settings WHERE ParamName = ?", "CheckForUpdates"));
             Assert.Equal(0L, Sql("SELECT COUNT(*) FROM Global_Settings WHERE ParamName = ?", "SBNConnectionString"));
         }
@@ -89,11 +89,11 @@ namespace RSSSettings.Tests
                 key.Flush();
             }
             WriteMainIni(Account + "Database Type=0\n");
-            Assert.Equal(0, Run("en"));
+            Assert.Equal(ExitCodes.OK, Run("en"));
             Assert.Contains("Connect to database: OK", File.ReadAllText(Install + LogName));
 
             WriteMainIni("Database Type=0\nAdditional Options=Socket=/run/mysqld/mysqld.sock\n");
-            Assert.Equal(0, Run("fr"));
+            Assert.Equal(ExitCodes.OK, Run("fr"));
             Assert.Contains("Connect to database: OK", File.ReadAllText(Install + LogName));
             Assert.Equal("fr", Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
         }
@@ -102,15 +102,15 @@ namespace RSSSettings.Tests
         public void NoOrRefusedDatabaseEndsWithoutMigration()
         {
             File.WriteAllText(MainIni, "[SETTING]\nInstall-Directory=" + Work + "missing/\nDatabase Name=\n");
-            Assert.Equal(0, Run("en"));
+            Assert.Equal(ExitCodes.OK, Run("en"));
             Assert.Contains("Unable to connect to database", File.ReadAllText(Temp + LogName));
 
             WriteMainIni(Account + "Password=" + Password + "\nDatabase Type=2\n");
-            Assert.Equal(0, Run("en"));
+            Assert.Equal(ExitCodes.OK, Run("en"));
             Assert.Contains("Unable to connect to database", File.ReadAllText(Install + LogName));
 
             WriteMainIni(Account + "Password=wrong\nDatabase Type=1\n");
-            Assert.Equal(0, Run("en"));
+            Assert.Equal(ExitCodes.OK, Run("en"));
             Assert.Contains("Connection to database: Failed", File.ReadAllText(Install + LogName));
             Assert.Null(Sql("SELECT StringValue FROM Global_Settings WHERE ParamName = ?", "Chosen-Language"));
 
@@ -122,7 +122,7 @@ namespace RSSSettings.Tests
             Sql("FLUSH USER_RESOURCES");
             try
             {
-                Assert.Equal(0, Run("en"));
+                Assert.Equal(ExitCodes.OK, Run("en"));
                 Assert.Contains("Connection to database: Failed", File.ReadAllText(Install + LogName));
                 Assert.True(File.Exists(WinDir + "girs.ini"));
             }
@@ -137,7 +137,7 @@ namespace RSSSettings.Tests
             File.WriteAllText(WinDir + "Frontshell.ini", "[SETTINGS]\nComm Server Address=windir.local\n");
             File.WriteAllText(WinDir + "girs.ini", "[G2]\nScreens=4\n");
 
-            Assert.Equal(0, Run("en"));
+            Assert.Equal(ExitCodes.OK, Run("en"));
             Assert.Contains(Install + "bin\\Frontshell.ini - OK", File.ReadAllText(Install + LogName));
             Assert.Equal("front.local", IniValue("Comm Server Address"));
             Assert.Empty(Directory.GetFiles(WinDir));
@@ -145,13 +145,13 @@ namespace RSSSettings.Tests
         }
 
         [Fact]
-        public void MissingUserTableExitsFour()
+        public void MissingUserTableEndsWithUnableToGetUserList()
         {
             WriteMainIni(MySqlLogin);
             Sql("RENAME TABLE GG_User_Codes TO GG_User_Codes_Away");
             try
             {
-                Assert.Equal(4, Run("en"));
+                Assert.Equal(ExitCodes.UnableToGetUserList, Run("en"));
                 Assert.Contains("Operation result: UnableToGetUserList", File.ReadAllText(Install + LogName));
             }
             finally { Sql("RENAME TABLE GG_User_Codes_Away TO GG_User_Codes"); }
